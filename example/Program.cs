@@ -31,6 +31,7 @@ public static class Host
 	public static void Start()
 	{
 		Engine.Scenes = new Action[] { BuildMenu, BuildGameplay, BuildFinal };
+		// The ad setup shows a banner from the start, which the gameplay scene hides.
 		ConsoliAds.Instance.admobBanner = true;
 		Application.LoadLevel(0);
 		Engine.Frame();
