@@ -202,7 +202,7 @@ public class GameLogic : MonoBehaviour
     {
         GameObject.Find("MobileJoystick").GetComponent<Image>().enabled = false;
         GameObject.Find("joyBg").GetComponent<Image>().enabled = false;
-        StartCoroutine(showHelp());
+        StartCoroutine("showHelp");
     }
 
     IEnumerator showHelp()
@@ -227,7 +227,7 @@ public class GameLogic : MonoBehaviour
 
     public void stopHelp()
     {
-        StopAllCoroutines();
+        StopCoroutine("showHelp");
         helpObj.transform.GetChild(0).GetComponent<Image>().enabled = false;
         helpObj.transform.GetChild(1).GetComponent<Image>().enabled = false;
         helpObj.transform.GetChild(2).GetComponent<Image>().enabled = false;
@@ -283,7 +283,7 @@ public class GameLogic : MonoBehaviour
     {
         GameManager.Instance.resetValues();
         int nextLevel = GameManager.Instance.CurrentLevel + 1;
-        if (PlayerPrefs.GetInt("trackcounter") <= nextLevel)
+        if (nextLevel <= PlayerPrefs.GetInt("trackcounter"))
         {
             GameManager.Instance.CurrentLevel++;
         }
@@ -325,8 +325,11 @@ public class GameLogic : MonoBehaviour
     {
         yield return new WaitForSeconds(1.6f);
         
-        GameObject.Find("FrontCamera").GetComponent<Camera>().enabled = false;
-        GameObject.FindWithTag("MainCamera").GetComponent<Camera>().enabled = true;
+        if (!GameManager.Instance.isGameOver && !GameManager.Instance.isGameComplete)
+        {
+            GameObject.Find("FrontCamera").GetComponent<Camera>().enabled = false;
+            GameObject.FindWithTag("MainCamera").GetComponent<Camera>().enabled = true;
+        }
         GameManager.Instance.isCaught = false;
         GameManager.Instance.isAttack = false;
         player.transform.GetChild(0).gameObject.GetComponent<Animation>().wrapMode = WrapMode.Loop;
@@ -376,7 +379,10 @@ public class GameLogic : MonoBehaviour
             GameObject.Find("joyBg").GetComponent<Image>().enabled = false;
 
             //Chcek Which level is unlocked..
-            PlayerPrefs.SetInt("trackcounter", GameManager.Instance.CurrentLevel + 1);
+            if (PlayerPrefs.GetInt("trackcounter") <= GameManager.Instance.CurrentLevel)
+            {
+                PlayerPrefs.SetInt("trackcounter", GameManager.Instance.CurrentLevel + 1);
+            }
 
             
         GameObject.Find("bgmusic").GetComponent<AudioSource>().Stop();

@@ -28,10 +28,10 @@ public class KillHuman : MonoBehaviour {
 	
 	float targetDist = 10.0f;
 	/// <summary>
-	/// Static, so every KillHuman instance shares it; it allows one kill per 1.4 s window until
-	/// deactivePolice clears it.
+	/// Allows one kill per 1.4 s window until deactivePolice clears it; a reloaded scene's
+	/// KillHuman starts with it clear.
 	/// </summary>
-	public static  bool isCaught= false;
+	public bool isCaught= false;
 	
 	GameObject[] tempPoliceArr;
 	GameObject[] tempArmyArr;

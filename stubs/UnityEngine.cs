@@ -164,6 +164,7 @@ namespace UnityEngine
 		class Routine
 		{
 			public IEnumerator steps;
+			public string methodName;
 			public bool stopped;
 			public int frame;
 			public float resumeAt;
@@ -174,9 +175,30 @@ namespace UnityEngine
 
 		public void StartCoroutine(IEnumerator routine)
 		{
-			Routine coroutine = new Routine { steps = routine };
+			StartCoroutine(routine, null);
+		}
+
+		// Started by name, a coroutine can be stopped by that name.
+		public void StartCoroutine(string methodName)
+		{
+			MethodInfo method = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+			StartCoroutine((IEnumerator)method.Invoke(this, null), methodName);
+		}
+
+		void StartCoroutine(IEnumerator routine, string methodName)
+		{
+			Routine coroutine = new Routine { steps = routine, methodName = methodName };
 			routines.Add(coroutine);
 			Step(coroutine);
+		}
+
+		public void StopCoroutine(string methodName)
+		{
+			foreach (Routine routine in routines.Where(r => r.methodName == methodName).ToList())
+			{
+				routine.stopped = true;
+				routines.Remove(routine);
+			}
 		}
 
 		public void StopAllCoroutines()

@@ -19,7 +19,6 @@ public class JobTests
 	{
 		Console.SetOut(output);
 		PlayerPrefs.DeleteAll();
-		KillHuman.isCaught = false;
 		GameManager.Instance.CurrentLevel = 1;
 		GameManager.Instance.selectedPlayer = 2;
 		Host.Start();
@@ -131,9 +130,12 @@ public class JobTests
 		Assert.True(Shown("InfoDialog", "1"));
 		Assert.All(Enumerable.Range(0, 5), i => Assert.False(help.GetChild(i).GetComponent<Image>().enabled));
 		// Help shown again later: closing it opens no dialog and gives the joystick back unless paused.
-		Dictionary<string, string> status = Run("hideInfoDialog", "showHelpScreen", paused ? "pauseBtn" : "", "stopHelp");
+		Dictionary<string, string> status = Run("hideInfoDialog", "Attack", "showHelpScreen", paused ? "pauseBtn" : "", "stopHelp");
 		Assert.Equal(paused ? "pause" : "none", status["panels"]);
 		Assert.Equal(!paused, Joystick());
+		// Closing help leaves a bite that was under way to end.
+		Assert.Equal("main", Run("wait 1.6")["camera"]);
+		Assert.False(GameManager.Instance.isAttack);
 	}
 
 	[Fact]
@@ -187,9 +189,16 @@ public class JobTests
 		Assert.NotNull(GameObject.Find("Blood"));
 		AssertPrinted("animation play: Dino1 model bite (Once)", "audio play: gameplay_human_death");
 		status = Run("wait 1.6");
-		Assert.Equal(("complete", "main", "20/0/20"), (status["panels"], status["camera"], status["result"]));
+		Assert.Equal(("complete", "front", "20/0/20"), (status["panels"], status["camera"], status["result"]));
 		Assert.Null(GameObject.Find("ManA overlay"));
 		AssertPrinted("animation play: Dino1 model idle (Loop)");
+	}
+
+	[Fact]
+	public void AReloadDuringAKillLeavesTheNextKillPossible()
+	{
+		Run("load 1", "stopHelp", "hideInfoDialog", "move 25 0 0", "Attack", "wait 0.1", "replay", "stopHelp", "hideInfoDialog");
+		Assert.Equal("40", Bite(25, 0)["total_coins"]);
 	}
 
 	[Fact]
@@ -240,6 +249,10 @@ public class JobTests
 		Dictionary<string, string> status = Run("showLevelComplete");
 		Assert.Equal(("complete", "80/10/10", "3"), (status["panels"], status["result"], status["trackcounter"]));
 		AssertPrinted("audio stop: bgmusic", "audio play: gameplay_level_complete", "ad: ShowAd(4)");
+		// An earlier level played again keeps the later levels unlocked, and next goes on from it.
+		PlayerPrefs.SetInt("trackcounter", 5);
+		Assert.Equal("5", Run("replay", "hideInfoDialog", "showLevelComplete")["trackcounter"]);
+		Assert.Equal("3", Run("nextLevel")["level"]);
 	}
 
 	[Fact]
