@@ -119,8 +119,6 @@ public class GameLogic : MonoBehaviour
             {
                 increaseAngle = false;
             }
-            Vector3 currentEulerAngles = new Vector3(GameObject.FindWithTag("MainCamera").transform.localEulerAngles.x, GameObject.FindWithTag("MainCamera").transform.localEulerAngles.y, GameObject.FindWithTag("MainCamera").transform.localEulerAngles.z);
-            Vector3 orginalEulerAngles = new Vector3(GameObject.FindWithTag("MainCamera").transform.localEulerAngles.x, GameObject.FindWithTag("MainCamera").transform.localEulerAngles.y + angle, GameObject.FindWithTag("MainCamera").transform.localEulerAngles.z);
 
             iTween.RotateTo(GameObject.FindWithTag("MainCamera"), iTween.Hash("y", GameObject.FindWithTag("MainCamera").transform.localEulerAngles.y + angle, "time", 1.5f, "easetype", iTween.EaseType.linear));
         }
@@ -134,8 +132,6 @@ public class GameLogic : MonoBehaviour
             {
                 increaseAngle = true;
             }
-            Vector3 currentEulerAngles = new Vector3(GameObject.FindWithTag("MainCamera").transform.localEulerAngles.x, GameObject.FindWithTag("MainCamera").transform.localEulerAngles.y, GameObject.FindWithTag("MainCamera").transform.localEulerAngles.z);
-            Vector3 orginalEulerAngles = new Vector3(GameObject.FindWithTag("MainCamera").transform.localEulerAngles.x, GameObject.FindWithTag("MainCamera").transform.localEulerAngles.y - angle, GameObject.FindWithTag("MainCamera").transform.localEulerAngles.z);
 
             iTween.RotateTo(GameObject.FindWithTag("MainCamera"), iTween.Hash("y", GameObject.FindWithTag("MainCamera").transform.localEulerAngles.y + angle, "time", 1.5f, "easetype", iTween.EaseType.linear));
         }
@@ -310,8 +306,8 @@ public class GameLogic : MonoBehaviour
             player.transform.GetChild(0).gameObject.GetComponent<Animation>().wrapMode = WrapMode.Once;
             player.transform.GetChild(0).gameObject.GetComponent<Animation>().Play("bite");
             StartCoroutine(resetToIdle());
-            int a = Random.Range(1, 3);
-            if (a == 1)
+            int vox = Random.Range(1, 3);
+            if (vox == 1)
             {
                 GameObject.Find("gameplay_dino_vox (1)").GetComponent<AudioSource>().Play();
             }
