@@ -28,7 +28,7 @@ public class KillHuman : MonoBehaviour {
 	
 	float targetDist = 10.0f;
 	/// <summary>
-	/// Allows one kill per 1.4 s window until deactivePolice clears it; a reloaded scene's
+	/// Allows one kill per 1.4 s window until endKill clears it; a reloaded scene's
 	/// KillHuman starts with it clear.
 	/// </summary>
 	public bool isCaught= false;
@@ -93,7 +93,7 @@ public class KillHuman : MonoBehaviour {
 					
 					blood.SetActive(true);
 					blood.GetComponent<ParticleSystem>().Play();
-					StartCoroutine(deactivePolice());
+					StartCoroutine(endKill());
 					GameObject.Find("gameplay_human_death").GetComponent<AudioSource>().Play();
 					Instantiate(particle,GameObject.FindWithTag("Player").transform.position, Quaternion.Euler(Vector3.zero));
 				}
@@ -131,7 +131,7 @@ public class KillHuman : MonoBehaviour {
 					
 					blood.SetActive(true);
 					blood.GetComponent<ParticleSystem>().Play();
-					StartCoroutine(deactivePolice());
+					StartCoroutine(endKill());
 					GameObject.Find("gameplay_human_death2").GetComponent<AudioSource>().Play();
 					Instantiate(particle,GameObject.FindWithTag("Player").transform.position, Quaternion.Euler(Vector3.zero));
 				}
@@ -156,7 +156,7 @@ public class KillHuman : MonoBehaviour {
 				PlayerPrefs.SetInt("total_coins", coins);
 				blood.SetActive(true);
 				blood.GetComponent<ParticleSystem>().Play();
-				StartCoroutine(deactivePolice());
+				StartCoroutine(endKill());
 				GameObject.Find("gameplay_human_death").GetComponent<AudioSource>().Play();
 					Instantiate(particle,GameObject.FindWithTag("Player").transform.position, Quaternion.Euler(Vector3.zero));
 			}
@@ -178,7 +178,7 @@ public class KillHuman : MonoBehaviour {
 				PlayerPrefs.SetInt("total_coins", coins);
 				blood.SetActive(true);
 				blood.GetComponent<ParticleSystem>().Play();
-				StartCoroutine(deactivePolice());
+				StartCoroutine(endKill());
 				GameObject.Find("gameplay_human_death2").GetComponent<AudioSource>().Play();
 					Instantiate(particle,GameObject.FindWithTag("Player").transform.position, Quaternion.Euler(Vector3.zero));
 			}
@@ -200,7 +200,7 @@ public class KillHuman : MonoBehaviour {
 				PlayerPrefs.SetInt("total_coins", coins);
 				blood.SetActive(true);
 				blood.GetComponent<ParticleSystem>().Play();
-				StartCoroutine(deactivePolice());
+				StartCoroutine(endKill());
 				GameObject.Find("gameplay_human_death").GetComponent<AudioSource>().Play();
 					Instantiate(particle,GameObject.FindWithTag("Player").transform.position, Quaternion.Euler(Vector3.zero));
 			}
@@ -225,7 +225,7 @@ public class KillHuman : MonoBehaviour {
 				PlayerPrefs.SetInt("total_coins", coins);
 				blood.SetActive(true);
 				blood.GetComponent<ParticleSystem>().Play();
-				StartCoroutine(deactivePolice());
+				StartCoroutine(endKill());
 				GameObject.Find("gameplay_human_death2").GetComponent<AudioSource>().Play();
 					Instantiate(particle,GameObject.FindWithTag("Player").transform.position, Quaternion.Euler(Vector3.zero));
 				}
@@ -241,7 +241,7 @@ public class KillHuman : MonoBehaviour {
 	 /// After 1.4 s hides the kill effects and overlays, allows the next kill, and checks whether
 	 /// the level goal is met.
 	 /// </summary>
-	 IEnumerator deactivePolice()
+	 IEnumerator endKill()
 	{
 		yield return new WaitForSeconds(1.4f);
 		blood.GetComponent<ParticleSystem>().Stop();
