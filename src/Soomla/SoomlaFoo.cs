@@ -57,7 +57,7 @@ public class SoomlaFoo : MonoBehaviour {
 
 	public string[] purchaseIDs;
 
-	private string s = "<nothing>";
+	private string eventLog = "<nothing>";
 	
 	// Use this for initialization
 	void Start () {
@@ -72,12 +72,12 @@ public class SoomlaFoo : MonoBehaviour {
 
 	public void OnMarketPurchaseStarted(Soomla.Store.PurchasableVirtualItem pvi) {
 		Debug.Log("OnMarketPurchaseStarted: " + pvi.ItemId);
-		s += "OnMarketPurchaseStarted: " + pvi.ItemId;
+		eventLog += "OnMarketPurchaseStarted: " + pvi.ItemId;
 	}
 
 	public void OnItemPurchaseStarted(Soomla.Store.PurchasableVirtualItem pvi) {
 		Debug.Log("OnItemPurchaseStarted: " + pvi.ItemId);
-		s += "OnItemPurchaseStarted: " + pvi.ItemId;
+		eventLog += "OnItemPurchaseStarted: " + pvi.ItemId;
 	}
 
 	public void OnMarketPurchase(Soomla.Store.PurchasableVirtualItem pvi, string item, Dictionary<string, string> parameters) {
@@ -99,7 +99,7 @@ public class SoomlaFoo : MonoBehaviour {
 		else if (pvi.ItemId == purchaseIDs[2]) {
 			GameObject.Find ("MenuController").SendMessage ("unlockDino3");
 		}
-		s += "OnMarketPurchase: " + pvi.ItemId;
+		eventLog += "OnMarketPurchase: " + pvi.ItemId;
 	}
 
 	public void OnItemPurchased(Soomla.Store.PurchasableVirtualItem pvi, string item) {
@@ -119,17 +119,17 @@ public class SoomlaFoo : MonoBehaviour {
 		else if (pvi.ItemId == purchaseIDs[2]) {
 			GameObject.Find ("MenuController").SendMessage ("unlockDino3");
 		}
-		s += "OnItemPurchased: " + pvi.ItemId;
+		eventLog += "OnItemPurchased: " + pvi.ItemId;
 	}
 
 	public void OnStoreControllerInitialized() {
 		Debug.Log("OnStoreControllerInitialized");
-		s += "OnStoreControllerInitialized";
+		eventLog += "OnStoreControllerInitialized";
 	}
 
 	public void OnUnexpectedErrorInStore(string err) {
 		Debug.Log("OnUnexpectedErrorInStore" + err);
-		s += "OnUnexpectedErrorInStore" + err;
+		eventLog += "OnUnexpectedErrorInStore" + err;
 	}
 
 	
